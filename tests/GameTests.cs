@@ -185,12 +185,13 @@ public class GameTests
 	}
 
 	[Fact]
-	public void GameOverPanelShowsTheScore()
+	public void GameOverPanelShowsScoreAndNewBest()
 	{
 		StartGame();
 		Fly(6.5f);
 		Engine.Run(1.5f);
 		Assert.Equal("Score               :  1", Text("ScoreText"));
+		Assert.Equal("Best Score   :  1", Text("BestScoreText"));
 		Assert.Equal(1, PlayerPrefs.GetInt("PlayerBestScore"));
 		Engine.Run(2.8f);
 		Assert.Equal(5, At("GameOverPanel").y, 3);

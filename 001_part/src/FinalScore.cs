@@ -16,8 +16,8 @@ public class FinalScore : MonoBehaviour
 		// a new record shows in both lines.
 		if (val >= scoredata)
 		{
-			DisplayScore(val);
 			PlayerPrefs.SetInt("PlayerBestScore", val);
+			DisplayScore(val);
 		}
 		else
 		{
