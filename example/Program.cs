@@ -51,7 +51,7 @@ public static class Program
 				+ (o.GetComponent<SpriteRenderer>() is SpriteRenderer sprite ? ", sprite " + sprite.sprite?.name : "")
 				+ (o.GetComponent<Light>() is Light light ? ", light on: " + light.enabled : "")
 				+ (o.GetComponent<Animator>() is Animator animator ? ", animator " + string.Join(" ", animator.flags) : "")
-				+ (o.renderer?.GetType() == typeof(Renderer) ? ", texture offset " + (Vector3)o.renderer.material.mainTextureOffset : ""));
+				+ (o.renderer is MeshRenderer mesh ? ", texture offset " + (Vector3)mesh.material.mainTextureOffset : ""));
 		}
 		foreach (var label in GUI.labels)
 		{

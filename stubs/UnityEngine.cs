@@ -178,6 +178,7 @@ namespace UnityEngine
 		public List<Transform> children = new();
 		public Quaternion rotation;
 		public Vector3 localScale { get; set; } = new Vector3(1, 1, 1);
+		public Transform parent { set => value?.children.Add(this); }
 
 		public Vector3 position
 		{
@@ -204,6 +205,10 @@ namespace UnityEngine
 
 	public class Collider2D : Component
 	{
+	}
+
+	public class BoxCollider2D : Collider2D
+	{
 		// A box of this size, centred on the object's position.
 		public Vector2 size = new Vector2(1, 1);
 	}
@@ -216,6 +221,10 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		public Material material = new();
+	}
+
+	public class MeshRenderer : Renderer
+	{
 	}
 
 	public class SpriteRenderer : Renderer
@@ -457,13 +466,13 @@ namespace UnityEngine
 				body.force = new Vector2();
 				body.transform.position += body.velocity * deltaTime;
 			}
-			Collider2D[] colliders = Live<Collider2D>().ToArray();
+			BoxCollider2D[] colliders = Live<BoxCollider2D>().ToArray();
 			HashSet<(Collider2D, Collider2D)> now = new();
 			for (int i = 0; i < colliders.Length; i++)
 			{
 				for (int j = i + 1; j < colliders.Length; j++)
 				{
-					Collider2D a = colliders[i], b = colliders[j];
+					BoxCollider2D a = colliders[i], b = colliders[j];
 					Vector3 pa = a.transform.position, pb = b.transform.position;
 					if (Math.Abs(pa.x - pb.x) * 2 < a.size.x + b.size.x && Math.Abs(pa.y - pb.y) * 2 < a.size.y + b.size.y && now.Add((a, b))
 						&& !touching.Contains((a, b)) && (a.rigidbody2D != null || b.rigidbody2D != null))

@@ -23,7 +23,7 @@ public static class Scenes
 	static void BuildGame()
 	{
 		GameObject background = Make("Background", 0, 0, null, "Parrallax");
-		background.AddComponent<Renderer>();
+		background.AddComponent<MeshRenderer>();
 		background.AddComponent<Parallax>().speed = 0.1f;
 		background.AddComponent<FitToScreen>();
 		Light light = Make("Light", 0, 0).AddComponent<Light>();
@@ -50,7 +50,7 @@ public static class Scenes
 		bird.AddComponent<Rigidbody2D>();
 		bird.AddComponent<Animator>();
 		bird.AddComponent<AudioSource>().clip = new AudioClip { name = "flap" };
-		bird.AddComponent<Collider2D>().size = new Vector2(1, 0.8f);
+		bird.AddComponent<BoxCollider2D>().size = new Vector2(1, 0.8f);
 		PlayerBehaviour player = bird.AddComponent<PlayerBehaviour>();
 		player.light1 = light;
 		player.appname = appName;
@@ -66,11 +66,11 @@ public static class Scenes
 			for (int side = -1; side <= 1; side += 2)
 			{
 				GameObject pipe = Make((side > 0 ? "TopPipe" : "BottomPipe") + i, 10 + 9 * i, 2 + 7 * side, pair);
-				pipe.AddComponent<Collider2D>().size = new Vector2(1.5f, 10);
+				pipe.AddComponent<BoxCollider2D>().size = new Vector2(1.5f, 10);
 				pipe.AddComponent<Pipe>();
 			}
 			GameObject gap = Make("Gap" + i, 10 + 9 * i, 2, pair, "Point");
-			gap.AddComponent<Collider2D>().size = new Vector2(0.2f, 4);
+			gap.AddComponent<BoxCollider2D>().size = new Vector2(0.2f, 4);
 			gap.AddComponent<point>().UIObject = ui;
 		}
 	}
@@ -79,7 +79,7 @@ public static class Scenes
 	{
 		GameObject gameObject = new GameObject(name) { tag = tag };
 		gameObject.transform.position = new Vector3(x, y, 0);
-		parent?.transform.children.Add(gameObject.transform);
+		gameObject.transform.parent = parent?.transform;
 		return gameObject;
 	}
 
