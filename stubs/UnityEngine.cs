@@ -174,7 +174,7 @@ namespace UnityEngine
 
 	public class Transform : Component
 	{
-		Vector3 localPosition;
+		Vector3 worldPosition;
 		public List<Transform> children = new();
 		public Quaternion rotation;
 		public Vector3 localScale { get; set; } = new Vector3(1, 1, 1);
@@ -182,14 +182,14 @@ namespace UnityEngine
 
 		public Vector3 position
 		{
-			get => localPosition;
+			get => worldPosition;
 			set
 			{
 				foreach (Transform child in children)
 				{
-					child.position += value - localPosition;
+					child.position += value - worldPosition;
 				}
-				localPosition = value;
+				worldPosition = value;
 			}
 		}
 	}
