@@ -273,6 +273,7 @@ public class GameTests
 		StartGame();
 		Find("Bird").SendMessage("Died");
 		Assert.False(Bird.flags["OrkyDie"]);
+		Engine.Run(1.6f);
 		Assert.Equal("Score               :  0", Text("ScoreText"));
 		Engine.Press(KeyCode.Space);
 		Assert.DoesNotContain("Bird plays flap", Log);

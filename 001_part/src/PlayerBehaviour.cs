@@ -139,12 +139,12 @@ public class PlayerBehaviour : MonoBehaviour
 		timeSinceLastCall = 0;
 	}
 
-	public virtual void Died()
+	public virtual IEnumerator Died()
 	{
 		anim.SetBool("OrkyDie", false);
 		gameStarted = false;
 		birdDied = true;
-		new WaitForSeconds(1.5f);
+		yield return new WaitForSeconds(1.5f);
 		gbUI.SendMessage("GameOver");
 	}
 
@@ -155,10 +155,10 @@ public class PlayerBehaviour : MonoBehaviour
 		// The light is turned off for 0.05 s as a flash.
 		Light light = (Light)light1.GetComponent("Light");
 		light.enabled = false;
+		birdDied = true;
 		yield return new WaitForSeconds(0.05f);
 		light.enabled = true;
 		SendEndMessage();
-		birdDied = true;
 		gameStarted = false;
 		gbUI.SendMessage("GameOver");
 	}
