@@ -39,28 +39,19 @@ public class PlayerBehaviour : MonoBehaviour
 			// Caps height at 11.
 			if (transform.position.y > 11)
 			{
-				int num = 11;
 				Vector3 vector = transform.position;
-				float num2 = num;
-				vector.y = num2;
-				Vector3 vector2 = vector;
-				transform.position = vector2;
+				vector.y = 11;
+				transform.position = vector;
 			}
 			// Below -5.89 the character counts as fallen. It is pinned at y -6.39, z -1, and dies.
 			if (transform.position.y < -5.89f)
 			{
-				float num3 = -6.39f;
 				Vector3 vector3 = transform.position;
-				float num4 = num3;
-				vector3.y = num4;
-				Vector3 vector4 = vector3;
-				transform.position = vector4;
-				int num5 = -1;
+				vector3.y = -6.39f;
+				transform.position = vector3;
 				Vector3 vector5 = transform.position;
-				float num6 = num5;
-				vector5.z = num6;
-				Vector3 vector6 = vector5;
-				transform.position = vector6;
+				vector5.z = -1;
+				transform.position = vector5;
 				StartCoroutine(Die());
 			}
 			if (gameStarted)
@@ -78,12 +69,9 @@ public class PlayerBehaviour : MonoBehaviour
 					// Each tap sets upward speed to 6.5. The next block then adds a 235 upward
 					// force in the same frame.
 					rigidbody2D.gravityScale = 3;
-					float num7 = 6.5f;
 					Vector2 vector7 = rigidbody2D.velocity;
-					float num8 = num7;
-					vector7.y = num8;
-					Vector2 vector8 = vector7;
-					rigidbody2D.velocity = vector8;
+					vector7.y = 6.5f;
+					rigidbody2D.velocity = vector7;
 					anim.SetBool("isFlying", true);
 					OnTouch();
 				}
@@ -98,30 +86,21 @@ public class PlayerBehaviour : MonoBehaviour
 		// Also runs after death, so the body stays on the floor.
 		if (transform.position.y < -5.89f)
 		{
-			float num9 = -6.39f;
 			Vector3 vector9 = transform.position;
-			float num10 = num9;
-			vector9.y = num10;
-			Vector3 vector10 = vector9;
-			transform.position = vector10;
-			int num11 = -1;
+			vector9.y = -6.39f;
+			transform.position = vector9;
 			Vector3 vector11 = transform.position;
-			float num12 = num11;
-			vector11.z = num12;
-			Vector3 vector12 = vector11;
-			transform.position = vector12;
+			vector11.z = -1;
+			transform.position = vector11;
 		}
 	}
 
 	public virtual void StartGame()
 	{
 		rigidbody2D.gravityScale = 3;
-		float num = 6.5f;
 		Vector2 vector = rigidbody2D.velocity;
-		float num2 = num;
-		vector.y = num2;
-		Vector2 vector2 = vector;
-		rigidbody2D.velocity = vector2;
+		vector.y = 6.5f;
+		rigidbody2D.velocity = vector;
 		anim.SetBool("isFlying", true);
 		OnTouch();
 		// Obstacles start only on the first call. Later calls just flap.
@@ -185,9 +164,8 @@ public class PlayerBehaviour : MonoBehaviour
 		yield return new WaitForSeconds(2.5f);
 		Destroy(appname);
 		gbUI.SendMessage("enableScore");
-		GameObject[] array = null;
 		// The tag "Parrallax" must match the scene's tag spelling exactly.
-		array = GameObject.FindGameObjectsWithTag("Parrallax");
+		GameObject[] array = GameObject.FindGameObjectsWithTag("Parrallax");
 		for (int i = 0; i < array.Length; i++)
 		{
 			array[i].SendMessage("StartObstacleParallax");
@@ -196,8 +174,7 @@ public class PlayerBehaviour : MonoBehaviour
 
 	public virtual void SendEndMessage()
 	{
-		GameObject[] array = null;
-		array = GameObject.FindGameObjectsWithTag("Parrallax");
+		GameObject[] array = GameObject.FindGameObjectsWithTag("Parrallax");
 		for (int i = 0; i < array.Length; i++)
 		{
 			array[i].SendMessage("EndParallax");
