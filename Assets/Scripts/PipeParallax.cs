@@ -6,7 +6,7 @@ public class PipeParallax : MonoBehaviour
 {
 	public float Yoffset;
 
-	private bool isGameEnded;
+	private bool isMoving;
 
 	public virtual void Start()
 	{
@@ -19,8 +19,7 @@ public class PipeParallax : MonoBehaviour
 
 	public virtual void Update()
 	{
-		// Here the flag means moving. StartObstacleParallax sets it and EndParallax clears it.
-		if (isGameEnded)
+		if (isMoving)
 		{
 			// Moves 0.09 units per frame, so the speed follows the frame rate.
 			float x = transform.position.x - 0.09f;
@@ -43,11 +42,11 @@ public class PipeParallax : MonoBehaviour
 
 	public virtual void EndParallax()
 	{
-		isGameEnded = false;
+		isMoving = false;
 	}
 
 	public virtual void StartObstacleParallax()
 	{
-		isGameEnded = true;
+		isMoving = true;
 	}
 }
