@@ -6,7 +6,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// One test a job, through the scenes as Scenes builds them, then the rules the jobs rest on.
+// Each part of play through the scenes as Scenes builds them, then the rules that play rests on.
 public class GameTests
 {
 	StringWriter log = new StringWriter();
